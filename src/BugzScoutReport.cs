@@ -1,0 +1,128 @@
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+using System.Web;
+using System.Text;
+using System.Security.Cryptography.X509Certificates;
+
+/// <summary>
+/// The BugScoutReport object is used to report any type of bugs, or
+/// exception message to FogBugz and create a new tracking incident in
+/// a corporations BugTracking database.
+/// </summary>
+public partial class BugzScoutReport {
+
+		/// <summary>
+		/// These public fields are the report's settings. Neither constructor sets ExtraVersion,
+		/// Email, DefaultMessage, ExtraInformation or UserInformation, so they stay null until the
+		/// caller assigns them.
+		/// </summary>
+		public  String ExtraVersion;
+		public  string Url;
+		public  string FogBugzID;
+		public  string Project;
+		public  string Area;
+		public  string Email;
+		public  string DefaultMessage;
+		public  bool ForceNewBug;
+		public  bool addUserAndMachineInformation;
+		public  String ExtraInformation;
+		public  string UserInformation;
+
+		/// <summary>
+		/// The description constructor and the Description setter assign this field. The exception
+		/// constructor does not set it directly.
+		/// </summary>
+		private string description;
+
+		/// <summary>
+		/// This constructor is used when you want to report an exception that happend
+		/// during execution.  The extra information section will be populated with
+		/// the message contained in the error and a stack track
+		/// </summary>
+		/// <param name="Url">The Url of your Fog Bugz server</param>
+		/// <param name="FogBugzID">The Id of this specific failure (have one for each
+		/// bug you report, so we can associate multiple errors with a bug.)
+		/// </param>
+		/// <param name="ex">The exception object you want to report on (so the
+		/// message and stack track are copied into the Extra Information
+		///  and are logged as well.</param>
+		/// <param name="Project">The Fog Bugz project this bug or exception belongs to</param>
+		/// <param name="Area">The project area that this error occurred in</param>
+		public BugzScoutReport(String Url,String FogBugzID,System.Exception ex, 
+							String Project,String Area) {
+
+			this.Url			=	Url;
+			this.FogBugzID		=	FogBugzID;
+			this.Project		=	Project;
+			this.Area			=	Area;
+
+			ForceNewBug			=	false;
+			addUserAndMachineInformation = false;
+            
+			// Unlike the other constructor, this one passes the exception on through the Exception
+			// member instead of setting a description.
+			Exception			=	ex;
+		}
+
+		/// <summary>
+		///  This constructor is designed to be used when you determine that
+		/// an error has occurred, but don't generate an exception in your code
+		/// (for instance when a database query returns no results, it is sometimes
+		/// considered an error, assuming that there must always be at least one
+		/// result.)
+		/// </summary>
+		/// <param name="Url">The Url of your Fog Bugz server</param>
+		/// <param name="FogBugzID">The Id of this specific failure (have one for each
+		/// bug you report, so we can associate multiple errors with a bug.)
+		/// </param>
+		/// <param name="description">The description of the error</param>
+		/// <param name="Project">The Fog Bugz project this bug or exception belongs to</param>
+		/// <param name="Area">The project area that this error occurred in</param>
+
+		public BugzScoutReport(string Url,string FogBugzID,string description,
+								string Project,
+								string Area) {
+
+			this.Url			=	Url;
+			this.FogBugzID		=	FogBugzID;
+			this.description	=	description;
+			this.Project		=	Project;
+			this.Area			=	Area;
+
+			ForceNewBug			=	false;
+			addUserAndMachineInformation = false;
+		}
+
+/// <summary>
+/// Rebuilt on every read from Description and ExtraInformation. For example, "Disk full" with "at
+/// Save()" gives "Disk full\r\nat Save()".
+/// </summary>
+public string Report {
+
+		get {
+
+			System.Text.StringBuilder sb = null;
+
+			// A null Description gives an empty builder, and appending a null ExtraInformation
+			// adds nothing. With both null, the report is just a line break.
+			sb = new System.Text.StringBuilder(Description);
+			// The separator is always written, even when one of the two parts is empty.
+			sb.Append(System.Environment.NewLine);
+
+			// Add the Extra Information section 
+			sb.Append(ExtraInformation);
+
+			string result = sb.ToString();
+
+			return result;
+		}
+	}
+
+public string Description {
+
+		get { return description; }
+		set { description = value; }
+	}
+
+}

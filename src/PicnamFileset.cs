@@ -1,0 +1,217 @@
+using System;
+using System.IO;
+using System.Security.Cryptography;
+using System.Drawing;
+using System.Drawing.Imaging;
+
+
+/// <summary>
+/// Holds one picture file and lazily reads its capture date and orientation; the date stays at zero
+/// ticks until the embedded data has been read.
+/// </summary>
+class PicnamFileset
+{
+	private FileInfo fileInfo;
+	private Bitmap image;
+	private Bitmap thumbnail;
+	private Size tempsize;
+	private DateTime DTOrig;
+	private bool propertiesLoaded =false;
+	
+	private bool changeOrientation;
+	private RotateFlipType Orientation;
+
+
+	public PicnamFileset(FileInfo FileInfo)
+	{
+		// constructor for .NET version of FileInfo
+		//
+		fileInfo = FileInfo;
+	}
+
+	public PicnamFileset(string FileName)
+	{
+		// constructor that takes a file name
+		//
+		fileInfo = new FileInfo(FileName);
+	}
+	
+	public string FullName
+	{
+		get
+		{
+			return fileInfo.FullName;
+		}
+	}
+	
+	public string Name
+	{
+		get
+		{
+			return fileInfo.Name;
+		}
+	}
+	
+	public long Length
+	{
+		get
+		{
+			return fileInfo.Length;
+		}
+	}
+	
+	public DateTime LastWriteTime
+	{
+		get
+		{
+			DateTime rt;
+			rt = fileInfo.LastWriteTime;
+			return rt;
+		}
+		
+	}
+	
+	public DateTime EXIFDateTime
+	{
+		get
+		{
+			if (propertiesLoaded == false)
+			{
+				this.LoadPropertyItems();
+			}
+			return DTOrig;
+		}
+	}
+
+	/// <summary>
+	/// Returns zero ticks instead of opening the file when the embedded data has not been read yet,
+	/// so callers must treat tick zero as "unknown".
+	/// </summary>
+	public DateTime EXIFDateTimeNoWait
+	{
+		get
+		{
+			if (propertiesLoaded == false)
+			{
+				DateTime dt = new DateTime();
+				dt = new DateTime(0);
+				return dt;
+			}
+			else
+			{
+				return DTOrig;
+			}
+		}
+	}
+
+	private void LoadPropertyItems(Image tempimage)
+	{
+		int i;
+		int[] propIdList = null;
+		PropertyItem[] propertyItems = null;
+		int retval;
+		String DT = null;
+
+		// go through the image looking at all the 
+		// properties.  See if any are DateTimeOriginal
+		// If so, parse that and save the value into
+		// DTOrig.  
+		//
+		// Inputs:
+		// Image
+		//
+		// Outpus:
+		// Datetime DTOrig
+		//
+
+		DTOrig = new DateTime(0);
+		// Reset before the loop, so a picture with no orientation tag is never rotated.
+		changeOrientation = false;
+
+		propIdList = tempimage.PropertyIdList;
+
+
+		propertyItems = new System.Drawing.Imaging.PropertyItem[propIdList.Length];
+		for (i=0;i<propIdList.Length;i++)
+		{
+			// Each tag is read on its own; a malformed tag is skipped and the remaining tags are
+			// still examined.
+			try
+			{
+				propertyItems[i] = tempimage.GetPropertyItem(propIdList[i]);
+				// Tag 36867 is the capture date and time, stored as ASCII text.
+				if (propertyItems[i].Id == 36867)
+				{
+					DT = System.Text.Encoding.ASCII.GetString
+						(propertyItems[i].Value);
+
+					DateTime dt;
+
+					// Only the first 19 characters are parsed, which drops the trailing
+					// terminator; for example "2004:07:15 13:45:02" gives 15 July 2004 13:45:02.
+					dt = DateTime.ParseExact(DT.Substring(0, 19), "yyyy\\:MM\\:dd\\ HH\\:mm\\:ss", (System.IFormatProvider)System.Globalization.CultureInfo.InvariantCulture);
+
+					DTOrig = dt;
+
+				}
+				// Tag 274 is the orientation; only the first 16-bit value is read.
+				if (propertyItems[i].Id == 274)
+				{
+					ushort sVal; 
+					sVal = System.BitConverter.ToUInt16(propertyItems[i].Value,0);
+					retval = (int) sVal;
+					switch (retval)
+					{
+						// Values outside the four listed cases, such as the mirrored ones, leave
+						// changeOrientation false.
+						case ((int) ExifOrientations.TopLeft):
+							break;
+
+						case ((int) ExifOrientations.RightTop):
+							changeOrientation = true;
+							Orientation = RotateFlipType.Rotate90FlipNone;
+							break;
+
+						case ((int) ExifOrientations.BottomRight):
+							changeOrientation = true;
+							Orientation = RotateFlipType.Rotate180FlipNone;
+							break;
+
+						case ((int) ExifOrientations.LeftBottom):
+							changeOrientation = true;
+							Orientation = RotateFlipType.Rotate270FlipNone;
+							break;
+
+					}
+
+				}
+			}
+			catch (Exception)
+			{
+			}
+		}
+		propertiesLoaded = true;
+		return;
+
+	}
+	private void LoadPropertyItems()
+	{
+		Image tempimage=null;
+		try
+		{
+			tempimage = Image.FromFile(this.FullName);
+			
+			// If loading throws, the catch sets propertiesLoaded so the file is not reopened on
+			// every later request.
+			this.LoadPropertyItems(tempimage);
+			
+			
+			tempimage.Dispose();
+		}
+		catch (Exception)
+		{
+			propertiesLoaded = true;
+		}
+	}
+
+}
