@@ -35,6 +35,8 @@ public partial class BugzScoutReport {
 		/// </summary>
 		private string description;
 
+		private System.Exception exception;
+
 		/// <summary>
 		/// This constructor is used when you want to report an exception that happend
 		/// during execution.  The extra information section will be populated with
@@ -117,6 +119,60 @@ public string Report {
 
 			return result;
 		}
+	}
+
+/// <summary>
+/// The exception being reported. Setting it sets the description to its message and the extra
+/// information to its message and stack trace.
+/// </summary>
+public System.Exception Exception {
+
+		get { return exception; }
+		set {
+			exception = value;
+			description = value.Message;
+			ExtraInformation = value.Message + System.Environment.NewLine + value.StackTrace;
+		}
+	}
+
+/// <summary>
+/// Sends the report to the scout submission page at Url and gives back the text of the server's
+/// Success answer. An Error answer, or a failed connection, is thrown to the caller.
+/// </summary>
+public string Submit() {
+
+		System.Text.StringBuilder extra = new System.Text.StringBuilder(ExtraInformation);
+		if (ExtraVersion != null) {
+			extra.Append(System.Environment.NewLine + "Version: " + ExtraVersion);
+		}
+		if (UserInformation != null) {
+			extra.Append(System.Environment.NewLine + UserInformation);
+		}
+		if (addUserAndMachineInformation) {
+			extra.Append(System.Environment.NewLine + "User: " + System.Environment.UserName);
+			extra.Append(System.Environment.NewLine + "Machine: " + System.Environment.MachineName);
+		}
+
+		string fields = "ScoutUserName=" + HttpUtility.UrlEncode(FogBugzID) +
+			"&ScoutProject=" + HttpUtility.UrlEncode(Project) +
+			"&ScoutArea=" + HttpUtility.UrlEncode(Area) +
+			"&Description=" + HttpUtility.UrlEncode(Description) +
+			"&Extra=" + HttpUtility.UrlEncode(extra.ToString()) +
+			"&Email=" + HttpUtility.UrlEncode(Email) +
+			"&ScoutDefaultMessage=" + HttpUtility.UrlEncode(DefaultMessage) +
+			"&ForceNewBug=" + (ForceNewBug ? "1" : "0");
+
+		System.Net.WebClient client = new System.Net.WebClient();
+		client.Headers.Add("Content-Type", "application/x-www-form-urlencoded");
+		string answer = client.UploadString(Url, fields);
+
+		int start = answer.IndexOf("<Success>");
+		int end = answer.IndexOf("</Success>");
+		if (start == -1 || end < start) {
+			throw new ApplicationException("The server did not accept the report: " + answer);
+		}
+		string result = HttpUtility.HtmlDecode(answer.Substring(start + 9, end - start - 9));
+		return result;
 	}
 
 public string Description {

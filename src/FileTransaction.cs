@@ -109,6 +109,16 @@ internal partial class FileTransaction {
 	//
 		File.Move(tempFileName,toFilename);
 	    }
+	private void StartTransaction(TransactionType type) {
+		// A transaction object carries one operation at a time, until Complete() ends it.
+		if (inProgress) {
+			InvalidTransaction("A file transaction is already in progress.");
+			}
+		transactionType = type;
+		inProgress = true;
+		completed = false;
+	    }
+
 	private void InvalidTransaction(string message) {
 		// This method can be used to signal an irregularity that is serious enough
 		// to throw an exception

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Text.RegularExpressions;
 using Microsoft.Win32;
 using System.IO;
@@ -32,6 +33,108 @@ internal partial class NameComponent {
 	static Regex unrecognised = new Regex(@"[^{]+");
 
 	static RegistryKey rk;
+
+	/// <summary>
+	/// Splits a naming template into its pieces: literal text outside braces and components in
+	/// braces, for example "Trip {auto}" gives the text "Trip " and a counter.
+	/// </summary>
+	public static ArrayList ParseTemplate(string template) {
+		ArrayList result = new ArrayList();
+		int position = 0;
+		while (position < template.Length) {
+			Match text = unrecognised.Match(template, position);
+			if (text.Success && text.Index == position) {
+				result.Add(new NameComponent(text.Value));
+				position = position + text.Length;
+				}
+			else {
+				int close = template.IndexOf('}', position);
+				if (close == -1) {
+					close = template.Length - 1;
+					}
+				result.Add(new NameComponent(template.Substring(position, close - position + 1)));
+				position = close + 1;
+				}
+			}
+		return result;
+		}
+
+	/// <summary>
+	/// A piece in braces is parsed as a component; anything else is literal text. A component that
+	/// none of the patterns recognises gives an empty string.
+	/// </summary>
+	public NameComponent(string piece) {
+		Match m = null;
+		type = NameComponentType.counter;
+		nextnumber = 1;
+		interval = 1;
+		digits = 0;
+		stringstart = -1;
+		stringlength = -1;
+		if (!piece.StartsWith("{")) {
+			type = NameComponentType.text;
+			textcomponent = piece;
+			}
+		else if ((m = numeric_start_increment.Match(piece)).Success) {
+			nextnumber = int.Parse(m.Groups["digits"].Value);
+			interval = int.Parse(m.Groups["interval"].Value);
+			}
+		else if ((m = auto_start_digits.Match(piece)).Success) {
+			nextnumber = int.Parse(m.Groups["digits"].Value);
+			// the width of the start value given, such as 001, sets the zero padding
+			digits = m.Groups["digits"].Length;
+			}
+		else if ((m = numeric_start_noincrement.Match(piece)).Success ||
+				(m = auto_start_nodigits.Match(piece)).Success) {
+			nextnumber = int.Parse(m.Groups["digits"].Value);
+			}
+		else if (basic_numeric.IsMatch(piece) || basic_auto.IsMatch(piece)) {
+			// counter from 1
+			}
+		else if ((m = name_start_length.Match(piece)).Success) {
+			type = NameComponentType.name;
+			stringstart = int.Parse(m.Groups["start"].Value);
+			stringlength = int.Parse(m.Groups["length"].Value);
+			}
+		else if ((m = name_start_nolength.Match(piece)).Success) {
+			type = NameComponentType.name;
+			if (m.Groups["end"].Success) {
+				stringlength = int.Parse(m.Groups["start"].Value);
+				}
+			else {
+				stringstart = int.Parse(m.Groups["start"].Value);
+				}
+			}
+		else if (basic_name.IsMatch(piece)) {
+			type = NameComponentType.name;
+			}
+		else if ((m = date_pattern.Match(piece)).Success) {
+			type = NameComponentType.date;
+			textcomponent = m.Groups["format"].Value;
+			}
+		else if (basic_date.IsMatch(piece)) {
+			type = NameComponentType.date;
+			textcomponent = "yyyy-MM-dd";
+			}
+		else {
+			type = NameComponentType.none;
+			}
+		}
+
+	public string NextComponent() {
+		string result = null;
+		if (type == NameComponentType.text) {
+			result = textcomponent;
+			}
+		else if (type == NameComponentType.counter) {
+			result = nextnumber.ToString().PadLeft(digits, '0');
+			nextnumber = nextnumber + interval;
+			}
+		else {
+			result = string.Empty;
+			}
+		return result;
+		}
 
 	// public interface
 	public string NextComponent(PicnamFileset file) {

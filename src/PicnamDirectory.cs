@@ -104,6 +104,40 @@ public partial class PicnamDirectory {
 		return result;
 		}
 
+	/// <summary>
+	/// Returns the next sibling in DirectoryCompare order; after the last sibling it moves up to the
+	/// parent's next sibling, and so on. At the root it returns null.
+	/// </summary>
+	private DirectoryInfo MoveUpDirectory(DirectoryInfo diCurrent) {
+		DirectoryInfo[] dirs = null;
+		IComparer dircompare = null;
+		DirectoryInfo parent = null;
+		DirectoryInfo result = null;
+
+		dircompare = new DirectoryCompare();
+
+		parent = diCurrent.Parent;
+		if (parent != null) {
+			dirs = parent.GetDirectories();
+			Array.Sort(dirs,dircompare);
+			int dirPosition;
+			dirPosition = Array.BinarySearch(dirs,diCurrent,dircompare);
+			if (dirPosition < dirs.Length-1) {
+				result = dirs[dirPosition+1];
+				}
+			else {
+				// last child: continue with the parent's next sibling
+				result = MoveUpDirectory(parent);
+				}
+			}
+		else {
+			// root directory:  can't go any further
+			result = null;
+			}
+
+		return result;
+		}
+
 	private DirectoryInfo DescendPreviousDirectory(DirectoryInfo diCurrent) {
 
 		DirectoryInfo[] dirs = null;

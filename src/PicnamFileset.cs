@@ -21,6 +21,20 @@ class PicnamFileset
 	private bool changeOrientation;
 	private RotateFlipType Orientation;
 
+	/// <summary>
+	/// Width and height of the square thumbnails shown in the list's large icon view.
+	/// </summary>
+	public const int ThumbnailSize = 96;
+
+	// Values of the EXIF orientation tag (274) that LoadPropertyItems acts on.
+	private enum ExifOrientations
+	{
+		TopLeft = 1,
+		BottomRight = 3,
+		RightTop = 6,
+		LeftBottom = 8
+	}
+
 
 	public PicnamFileset(FileInfo FileInfo)
 	{
@@ -101,6 +115,51 @@ class PicnamFileset
 			{
 				return DTOrig;
 			}
+		}
+	}
+
+	/// <summary>
+	/// Reads the picture from the file as it is now on disk, turned by its EXIF orientation. The
+	/// picture is copied and the file closed, so it can be renamed or moved while the picture is
+	/// shown; the caller owns the bitmap.
+	/// </summary>
+	public Bitmap Picture
+	{
+		get
+		{
+			Image tempimage = null;
+			tempimage = Image.FromFile(this.FullName);
+			this.LoadPropertyItems(tempimage);
+			image = new Bitmap(tempimage);
+			tempimage.Dispose();
+			if (changeOrientation)
+			{
+				image.RotateFlip(Orientation);
+			}
+			return image;
+		}
+	}
+
+	/// <summary>
+	/// A thumbnail of the file as it is now on disk, turned by its orientation and centred in a
+	/// ThumbnailSize square.
+	/// </summary>
+	public Bitmap Thumbnail
+	{
+		get
+		{
+			Bitmap picture = this.Picture;
+			double scale = Math.Min((double)ThumbnailSize / picture.Width, (double)ThumbnailSize / picture.Height);
+			tempsize = new Size(Math.Max(1, (int)(picture.Width * scale)), Math.Max(1, (int)(picture.Height * scale)));
+			thumbnail = new Bitmap(ThumbnailSize, ThumbnailSize);
+			using (Graphics g = Graphics.FromImage(thumbnail))
+			{
+				g.Clear(Color.White);
+				g.DrawImage(picture, (ThumbnailSize - tempsize.Width) / 2, (ThumbnailSize - tempsize.Height) / 2, tempsize.Width, tempsize.Height);
+			}
+			picture.Dispose();
+			image = null;
+			return thumbnail;
 		}
 	}
 

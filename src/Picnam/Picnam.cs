@@ -31,7 +31,8 @@ enum NameComponentType
 	name = 1,
 	text = 2,
 	counter = 3,
-	date = 4
+	date = 4,
+	none = 5
 }
 
 public delegate void LoadNextFileDelegate();

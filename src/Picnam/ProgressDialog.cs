@@ -19,6 +19,17 @@ namespace Picnam {
 		private System.ComponentModel.Container components = null;
 
 		/// <summary>
+		/// Shows the information text and counts up to total.
+		/// </summary>
+		public ProgressDialog(string information, int total) {
+			InitializeComponent();
+			InfoLabel.Text = information;
+			progressBar1.Maximum = total;
+			lblCount.Text = "0";
+			lblTotal.Text = " of " + total.ToString();
+		}
+
+		/// <summary>
 		/// Clean up any resources being used.
 		/// </summary>
 		protected override void Dispose( bool disposing ) {

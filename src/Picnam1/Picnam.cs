@@ -703,6 +703,41 @@ public partial class PicturePanel : System.Windows.Forms.UserControl
     SizePictureBox(CurrentImage.Width, CurrentImage.Height);
   }
   
+  public void Rotate(RotateFlipType rotateFlipType)
+  {
+    // Do nothing if image is not loaded
+    if (CurrentImage == null)
+      return;
+    CurrentImage.RotateFlip(rotateFlipType);
+    // The turned picture is fitted again, as a new picture would be.
+    bZoom = false;
+    SizePictureBox();
+  }
+
+  void OnImagePanelPaint(object sender, PaintEventArgs e)
+  {
+    if (CurrentImage == null)
+    {
+      if (pictureMessage != null)
+      {
+        StringFormat format = new StringFormat();
+        format.Alignment = StringAlignment.Center;
+        format.LineAlignment = StringAlignment.Center;
+        e.Graphics.DrawString(pictureMessage, this.Font, SystemBrushes.ControlText,
+                              ScrollPanel.ClientRectangle, format);
+      }
+      return;
+    }
+    Size display = DisplaySize;
+    // A picture smaller than the panel is centred; the zoom code subtracts this offset.
+    offset.X = Math.Max(0, (ScrollPanel.ClientSize.Width - display.Width) / 2);
+    offset.Y = Math.Max(0, (ScrollPanel.ClientSize.Height - display.Height) / 2);
+    e.Graphics.DrawImage(CurrentImage,
+                         new Rectangle(offset.X + ScrollPanel.AutoScrollPosition.X,
+                                       offset.Y + ScrollPanel.AutoScrollPosition.Y,
+                                       display.Width, display.Height));
+  }
+
   void OnZoomPopup(object sender, EventArgs e)
   {
     if (bZoom)
