@@ -846,6 +846,7 @@ namespace Picnam {
 			this.Name = "Form1";
 			this.Text = "Picnam";
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.OnFormClosing);
+			this.Load += new System.EventHandler(this.OnFormLoad);
 			this.Move += new System.EventHandler(this.OnFormMove);
 			this.Resize += new System.EventHandler(this.OnFormResize);
 			this.pnlDir.ResumeLayout(false);

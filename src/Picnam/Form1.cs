@@ -474,23 +474,15 @@ namespace Picnam {
 		#region "Settings"
 
 		/// <summary>
-		/// Restores the window's bounds and the folder the Open Folder dialog starts in.
+		/// Sets the folder the Open Folder dialog starts in: the last one opened.
 		/// </summary>
 		void LoadSettings() {
 			RegistryKey key = Registry.CurrentUser.OpenSubKey(SettingsKey);
 			string folder = null;
-			string bounds = null;
 
 			if (key != null) {
 				folder = (string)key.GetValue("LastFolder");
-				bounds = (string)key.GetValue("WindowBounds");
 				key.Close();
-			}
-			if (bounds != null) {
-				string[] values = bounds.Split(',');
-				StartPosition = FormStartPosition.Manual;
-				windowbounds = new Rectangle(int.Parse(values[0]), int.Parse(values[1]), int.Parse(values[2]), int.Parse(values[3]));
-				DesktopBounds = windowbounds;
 			}
 			if (folder == null || !Directory.Exists(folder)) {
 				folder = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
@@ -499,6 +491,23 @@ namespace Picnam {
 				}
 			}
 			folderBrowserDialog1.SelectedPath = folder;
+		}
+
+		/// <summary>
+		/// Restores the window's bounds once the form has been scaled to its font.
+		/// </summary>
+		private void OnFormLoad(object sender, System.EventArgs e) {
+			RegistryKey key = Registry.CurrentUser.OpenSubKey(SettingsKey);
+			string bounds = null;
+
+			if (key != null) {
+				bounds = (string)key.GetValue("WindowBounds");
+				key.Close();
+			}
+			if (bounds != null) {
+				string[] values = bounds.Split(',');
+				DesktopBounds = new Rectangle(int.Parse(values[0]), int.Parse(values[1]), int.Parse(values[2]), int.Parse(values[3]));
+			}
 		}
 
 		private void OnFormClosing(object sender, System.ComponentModel.CancelEventArgs e) {
