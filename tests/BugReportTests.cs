@@ -54,9 +54,14 @@ namespace Picnam.Tests {
 			Assert.Equal("Disk full", report.Description);
 			Assert.StartsWith("Disk full" + Environment.NewLine + "Disk full" + Environment.NewLine, report.Report);
 			Assert.Contains("ReportOfAnExceptionIsSentAndAnswered", report.ExtraInformation);
-			Assert.Equal("Recorded as case 1.", report.Submit());
+			report.ExtraVersion = "1.2";
+			report.addUserAndMachineInformation = true;
 			report.DefaultMessage = "Thank you";
 			Assert.Equal("Thank you", report.Submit());
+			string received = server.StandardOutput.ReadLine();
+			Assert.Contains("'ScoutProject': 'Picnam'", received);
+			Assert.Contains("Version: 1.2", received);
+			Assert.Contains("Machine: " + Environment.MachineName, received);
 		}
 
 		[Fact]

@@ -26,6 +26,17 @@ namespace Picnam.Tests {
 		}
 
 		/// <summary>
+		/// A temporary folder holding small pictures of the given names.
+		/// </summary>
+		public static string Folder(params string[] pictures) {
+			string folder = TempFolder();
+			foreach (string name in pictures) {
+				Picture(folder, name, 8, 6);
+			}
+			return folder;
+		}
+
+		/// <summary>
 		/// Writes a picture of the given size in the format its extension names.
 		/// </summary>
 		public static string Picture(string folder, string name, int width, int height) {

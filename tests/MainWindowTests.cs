@@ -37,10 +37,7 @@ namespace Picnam.Tests {
 
 		[Fact]
 		public void OpenFolderListsItsPictures() {
-			string folder = Helpers.TempFolder();
-			foreach (string name in new string[] {"d.bmp", "b.png", "a.jpg", "c.gif", "e.tif", "f.jpeg", "g.tiff"}) {
-				Helpers.Picture(folder, name, 8, 6);
-			}
+			string folder = Helpers.Folder("d.bmp", "b.png", "a.jpg", "c.gif", "e.tif", "f.jpeg", "g.tiff");
 			File.WriteAllText(Path.Combine(folder, "a.txt"), "comment");
 			File.WriteAllText(Path.Combine(folder, "notes.doc"), "no picture");
 			Form1 form = Helpers.Open(folder);
@@ -89,10 +86,7 @@ namespace Picnam.Tests {
 
 		[Fact]
 		public void NextAndPreviousStepThroughThePictures() {
-			string folder = Helpers.TempFolder();
-			foreach (string file in new string[] {"a.png", "b.png", "c.png"}) {
-				Helpers.Picture(folder, file, 8, 6);
-			}
+			string folder = Helpers.Folder("a.png", "b.png", "c.png");
 			Form1 form = Helpers.Open(folder);
 			ComboBox name = Helpers.Get<ComboBox>(form, "tbxNewname");
 			Helpers.Click(form, "MenuNextPic");
@@ -111,9 +105,7 @@ namespace Picnam.Tests {
 
 		[Fact]
 		public void CommentIsSavedOnLeavingAndBlankTextDeletesIt() {
-			string folder = Helpers.TempFolder();
-			Helpers.Picture(folder, "a.png", 8, 6);
-			Helpers.Picture(folder, "b.png", 8, 6);
+			string folder = Helpers.Folder("a.png", "b.png");
 			string info = Path.Combine(folder, "a.txt");
 			Form1 form = Helpers.Open(folder);
 			TextBox comment = Helpers.Get<TextBox>(form, "tbxInfo");

@@ -8,9 +8,7 @@ namespace Picnam.Tests {
 	public class RenameTests {
 		[Fact]
 		public void OkRenamesPictureAndCommentAndTakenNameIsRefused() {
-			string folder = Helpers.TempFolder();
-			Helpers.Picture(folder, "a.jpg", 8, 6);
-			Helpers.Picture(folder, "b.jpg", 8, 6);
+			string folder = Helpers.Folder("a.jpg", "b.jpg");
 			File.WriteAllText(Path.Combine(folder, "a.txt"), "lake");
 			Form1 form = Helpers.Open(folder);
 			ComboBox name = Helpers.Get<ComboBox>(form, "tbxNewname");
@@ -38,8 +36,7 @@ namespace Picnam.Tests {
 
 		[Fact]
 		public void InsertTemplatePutsTheFolderTemplateAtTheCursor() {
-			string folder = Helpers.TempFolder();
-			Helpers.Picture(folder, "a.jpg", 8, 6);
+			string folder = Helpers.Folder("a.jpg");
 			Form1 form = Helpers.Open(folder);
 			TextBox comment = Helpers.Get<TextBox>(form, "tbxInfo");
 			ArrayList messages = Helpers.AnswerDialogs(DialogResult.OK, null, delegate { Helpers.Click(form, "InsertTemplate"); });
@@ -56,10 +53,7 @@ namespace Picnam.Tests {
 
 		[Fact]
 		public void BulkRenameFollowsTheTemplateAndLeavesClashes() {
-			string folder = Helpers.TempFolder();
-			foreach (string file in new string[] {"x.jpg", "y.png", "z.jpg"}) {
-				Helpers.Picture(folder, file, 8, 6);
-			}
+			string folder = Helpers.Folder("x.jpg", "y.png", "z.jpg");
 			File.WriteAllText(Path.Combine(folder, "y.txt"), "why");
 			Form1 form = Helpers.Open(folder);
 			Helpers.Click(form, "TagAll");

@@ -791,7 +791,7 @@ namespace Picnam {
 			// 
 			this.statusBarImageLabel.BorderStyle = System.Windows.Forms.StatusBarPanelBorderStyle.None;
 			this.statusBarImageLabel.Text = "Image:";
-			this.statusBarImageLabel.Width = 42;
+			this.statusBarImageLabel.Width = 48;
 			// 
 			// statusBarImageWidth
 			// 
@@ -812,7 +812,7 @@ namespace Picnam {
 			// 
 			this.statusBarDisplayLabel.BorderStyle = System.Windows.Forms.StatusBarPanelBorderStyle.None;
 			this.statusBarDisplayLabel.Text = "Display:";
-			this.statusBarDisplayLabel.Width = 50;
+			this.statusBarDisplayLabel.Width = 56;
 			// 
 			// statusBarDisplayWidth
 			// 

@@ -75,6 +75,10 @@ namespace Picnam {
 				defaultText = "";
 				tbxNewname.Text = "";
 				extension.Text = "";
+				foreach (StatusBarPanel panel in new StatusBarPanel[] {statusBarSize, statusBarImageWidth, statusBarImageHeight,
+						statusBarDisplayWidth, statusBarDisplayHeight, statusBarDisplayPercent, statusBarDate}) {
+					panel.Text = "";
+				}
 			}
 			LoadThumbNails();
 		}
@@ -287,11 +291,13 @@ namespace Picnam {
 
 		private void OnEditPhoto(object sender, System.EventArgs e) {
 			ProcessStartInfo editor = null;
+			string program = ConfigEdit.EditorProgram;
 
-			if (ConfigEdit.EditorProgram == null || ConfigEdit.EditorProgram.Length == 0) {
+			if (program == null || program.Length == 0) {
 				OnConfigureEditorClick(sender, e);
+				program = ConfigEdit.EditorProgram;
 			}
-			if (CurrentFile == null || ConfigEdit.EditorProgram == null || ConfigEdit.EditorProgram.Length == 0) {
+			if (CurrentFile == null || program == null || program.Length == 0) {
 				return;
 			}
 			DisableFSWatch();
@@ -300,7 +306,7 @@ namespace Picnam {
 			fsWatch.Changed += new FileSystemEventHandler(OnWatchedFileChanged);
 			fsWatch.EnableRaisingEvents = true;
 
-			editor = new ProcessStartInfo(ConfigEdit.EditorProgram, "\"" + CurrentFile.FullName + "\"");
+			editor = new ProcessStartInfo(program, "\"" + CurrentFile.FullName + "\"");
 			editor.UseShellExecute = false;
 			Process.Start(editor);
 		}
