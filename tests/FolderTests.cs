@@ -19,10 +19,10 @@ namespace Picnam.Tests {
 			Helpers.Get<Button>(form, "btnNext").PerformClick();
 			Helpers.Pump();
 			Assert.Equal(Path.Combine(root, "A/A2"), path.Text);
-			Assert.Equal(1, Helpers.List(form).Items.Count);
+			Assert.Single(Helpers.List(form).Items);
 			Helpers.Click(form, "mNext");
 			Assert.Equal(Path.Combine(root, "B"), path.Text);
-			Assert.Equal(0, Helpers.List(form).Items.Count);
+			Assert.Empty(Helpers.List(form).Items);
 			Helpers.Get<Button>(form, "btnPrev").PerformClick();
 			Helpers.Pump();
 			Assert.Equal(Path.Combine(root, "A/A2"), path.Text);
@@ -60,7 +60,7 @@ namespace Picnam.Tests {
 
 			list.Items[1].Checked = true;
 			Helpers.AnswerDialogs(DialogResult.Yes, null, delegate { Helpers.Click(form, "DeleteTagged"); });
-			Assert.Equal(1, list.Items.Count);
+			Assert.Single(list.Items);
 			Assert.False(File.Exists(Path.Combine(folder, "d.jpg")));
 			Assert.False(File.Exists(Path.Combine(folder, "d.txt")));
 			Helpers.Close(form);

@@ -50,7 +50,7 @@ namespace Picnam.Tests {
 			Helpers.Close(form);
 
 			form = Helpers.Open(Helpers.TempFolder());
-			Assert.Equal(0, Helpers.List(form).Items.Count);
+			Assert.Empty(Helpers.List(form).Items);
 			Assert.False(Helpers.Get<TextBox>(form, "tbxInfo").Enabled);
 			Assert.False(Helpers.Get<Button>(form, "btnOK").Enabled);
 			Helpers.Close(form);
@@ -99,7 +99,7 @@ namespace Picnam.Tests {
 			Assert.Equal("b", name.Text);
 			Helpers.Click(form, "MenuPreviousPic");
 			Assert.Equal("a", name.Text);
-			Assert.Equal(1, Helpers.List(form).SelectedItems.Count);
+			Assert.Single(Helpers.List(form).SelectedItems);
 			Helpers.Close(form);
 		}
 

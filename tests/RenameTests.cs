@@ -22,7 +22,7 @@ namespace Picnam.Tests {
 
 			name.Text = "b";
 			ArrayList messages = Helpers.AnswerDialogs(DialogResult.OK, null, delegate { Helpers.Get<Button>(form, "btnOK").PerformClick(); });
-			Assert.Equal(1, messages.Count);
+			Assert.Single(messages);
 			Assert.True(File.Exists(Path.Combine(folder, "Lake.jpg")));
 			Assert.True(File.Exists(Path.Combine(folder, "b.jpg")));
 			Assert.Equal("Lake.jpg", Helpers.List(form).Items[0].Text);
@@ -30,7 +30,7 @@ namespace Picnam.Tests {
 			Helpers.Call(form, "RetrieveValue", null, EventArgs.Empty);
 			Assert.Equal("Lake", name.Text);
 			Helpers.Click(form, "mClearHistory");
-			Assert.Equal(0, name.Items.Count);
+			Assert.Empty(name.Items);
 			Helpers.Close(form);
 		}
 
@@ -40,7 +40,7 @@ namespace Picnam.Tests {
 			Form1 form = Helpers.Open(folder);
 			TextBox comment = Helpers.Get<TextBox>(form, "tbxInfo");
 			ArrayList messages = Helpers.AnswerDialogs(DialogResult.OK, null, delegate { Helpers.Click(form, "InsertTemplate"); });
-			Assert.Equal(1, messages.Count);
+			Assert.Single(messages);
 
 			File.WriteAllText(Path.Combine(folder, "template.txt"), "Place: ");
 			comment.Text = "Seen. ";
@@ -72,7 +72,7 @@ namespace Picnam.Tests {
 			Helpers.Click(form, "TagAll");
 			Helpers.Get<ComboBox>(form, "tbxNewname").Text = "{date(format:yyyyMMdd)}";
 			ArrayList messages = Helpers.AnswerDialogs(DialogResult.OK, null, delegate { Helpers.Click(form, "MenuBulkRename"); });
-			Assert.Equal(1, messages.Count);
+			Assert.Single(messages);
 			Assert.Equal(new string[] {"20040715.jpg", "20050102.jpg", "b.jpg"}, Names(folder));
 			Helpers.Close(form);
 		}
