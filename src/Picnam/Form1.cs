@@ -203,8 +203,6 @@ namespace Picnam {
 			string newname = tbxNewname.Text;
 			string newFile = Path.Combine(currentdirectory.FullName, newname + extension.Text);
 			string newInfo = Path.ChangeExtension(newFile, ".txt");
-			FileTransaction picture = null;
-			FileTransaction info = null;
 
 			if (newname + extension.Text == CurrentFile.Name) {
 				return;
@@ -222,14 +220,7 @@ namespace Picnam {
 			}
 			lock (fileOperationLock) {
 				try {
-					picture = new FileTransaction(CurrentFile.FullName, newFile);
-					picture.Move();
-					if (File.Exists(InfoFile)) {
-						info = new FileTransaction(InfoFile, newInfo);
-						info.Move();
-						info.Complete();
-					}
-					picture.Complete();
+					TransferPicture(CurrentFile.FullName, newFile, OperationType.Move, false);
 				}
 				catch (Exception ex) {
 					MessageBox.Show(this, CurrentFile.Name + " could not be renamed:" + Environment.NewLine + ex.Message, "Rename", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -356,13 +347,7 @@ namespace Picnam {
 							}
 						}
 						else {
-							FileTransaction picture = Transfer(file.FullName, Path.Combine(destination, file.Name), operation);
-							FileTransaction comment = null;
-							if (File.Exists(info)) {
-								comment = Transfer(info, Path.Combine(destination, Path.GetFileName(info)), operation);
-								comment.Complete();
-							}
-							picture.Complete();
+							TransferPicture(file.FullName, Path.Combine(destination, file.Name), operation, true);
 						}
 						done.Add(todo[i]);
 					}
@@ -375,11 +360,22 @@ namespace Picnam {
 		}
 
 		/// <summary>
-		/// Moves or copies one file; a file already at the destination is replaced.
+		/// Moves or copies a picture to toFilename, and its comment, when it has one, beside it; both
+		/// are completed once both have gone. With replace, a file already at the destination is
+		/// replaced; without it, the transfer fails there.
 		/// </summary>
-		FileTransaction Transfer(string fromFilename, string toFilename, OperationType operation) {
+		void TransferPicture(string fromFilename, string toFilename, OperationType operation, bool replace) {
+			string info = Path.ChangeExtension(fromFilename, ".txt");
+			FileTransaction picture = Transfer(fromFilename, toFilename, operation, replace);
+			if (File.Exists(info)) {
+				Transfer(info, Path.ChangeExtension(toFilename, ".txt"), operation, replace).Complete();
+			}
+			picture.Complete();
+		}
+
+		FileTransaction Transfer(string fromFilename, string toFilename, OperationType operation, bool replace) {
 			FileTransaction transaction = new FileTransaction(fromFilename, toFilename);
-			bool replace = File.Exists(toFilename);
+			replace = replace && File.Exists(toFilename);
 			if (operation == OperationType.Move) {
 				if (replace) {
 					transaction.MoveReplace();
@@ -447,14 +443,7 @@ namespace Picnam {
 					}
 					else {
 						try {
-							FileTransaction picture = new FileTransaction(file.FullName, newFile);
-							picture.Move();
-							if (File.Exists(info)) {
-								FileTransaction comment = new FileTransaction(info, newInfo);
-								comment.Move();
-								comment.Complete();
-							}
-							picture.Complete();
+							TransferPicture(file.FullName, newFile, OperationType.Move, false);
 						}
 						catch (Exception ex) {
 							failedFiles.Add(file.Name + ": " + ex.Message);
