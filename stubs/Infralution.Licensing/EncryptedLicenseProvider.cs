@@ -23,17 +23,14 @@ namespace Infralution.Licensing
 
 	public class EncryptedLicense : License
 	{
-		string serialNo;
-		string productInfo;
-
 		public string SerialNo
 		{
-			get { return serialNo; }
+			get { return null; }
 		}
 
 		public string ProductInfo
 		{
-			get { return productInfo; }
+			get { return null; }
 		}
 
 		public override string LicenseKey
