@@ -175,5 +175,22 @@ namespace Picnam.Tests {
 			window.Close();
 			Helpers.Close(form);
 		}
+
+		[Fact]
+		public void UnreadablePictureInNewWindowGivesAMessageAndTheOthersOpen() {
+			string folder = Helpers.Folder("b.png");
+			File.WriteAllText(Path.Combine(folder, "a.jpg"), "not a picture");
+			Form1 form = Helpers.Open(folder);
+			foreach (ListViewItem item in Helpers.List(form).Items) item.Selected = true;
+			ArrayList messages = Helpers.AnswerDialogs(DialogResult.OK, null, delegate { Helpers.Click(form, "mOpenNewWindow"); });
+			Assert.Single(messages);
+			PictureForm window = null;
+			foreach (Form open in Application.OpenForms) {
+				if (open is PictureForm) window = (PictureForm)open;
+			}
+			Assert.Equal("b.png", window.Text);
+			window.Close();
+			Helpers.Close(form);
+		}
 	}
 }

@@ -35,6 +35,21 @@ namespace Picnam.Tests {
 		}
 
 		[Fact]
+		public void NewCommentIsSavedBeforeATakenCommentNameIsRefused() {
+			string folder = Helpers.Folder("tower.jpg", "tower_2.png");
+			File.WriteAllText(Path.Combine(folder, "tower_2.txt"), "other");
+			Form1 form = Helpers.Open(folder);
+			Helpers.Get<TextBox>(form, "tbxInfo").Text = "new";
+			Helpers.Get<ComboBox>(form, "tbxNewname").Text = "tower_2";
+			ArrayList messages = Helpers.AnswerDialogs(DialogResult.OK, null, delegate { Helpers.Get<Button>(form, "btnOK").PerformClick(); });
+			Assert.Single(messages);
+			Assert.True(File.Exists(Path.Combine(folder, "tower.jpg")));
+			Assert.Equal("new", File.ReadAllText(Path.Combine(folder, "tower.txt")));
+			Assert.Equal("other", File.ReadAllText(Path.Combine(folder, "tower_2.txt")));
+			Helpers.Close(form);
+		}
+
+		[Fact]
 		public void InsertTemplatePutsTheFolderTemplateAtTheCursor() {
 			string folder = Helpers.Folder("a.jpg");
 			Form1 form = Helpers.Open(folder);

@@ -71,6 +71,7 @@ namespace Picnam {
 			else {
 				SetPictureControlsEnabled(false);
 				pnlPic.ClearImage();
+				pnlPic.PictureMessage = null;
 				tbxInfo.Text = "";
 				defaultText = "";
 				tbxNewname.Text = "";
@@ -176,7 +177,12 @@ namespace Picnam {
 		}
 
 		private void OpenNewWindow(PicnamFileset file) {
-			OpenNewWindow(file.Picture, file);
+			try {
+				OpenNewWindow(file.Picture, file);
+			}
+			catch (Exception ex) {
+				MessageBox.Show(this, file.Name + " cannot be shown: " + ex.Message, "Open in New Window", MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
 		}
 
 		private void ChangeDirectory(object sender, System.EventArgs e) {
@@ -211,11 +217,11 @@ namespace Picnam {
 				MessageBox.Show(this, "Please type a new name.", "Rename", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;
 			}
-			if (File.Exists(newFile) || (File.Exists(InfoFile) && File.Exists(newInfo))) {
-				MessageBox.Show(this, "The name " + newname + " is already taken.", "Rename", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			if (!CheckAndSave()) {
 				return;
 			}
-			if (!CheckAndSave()) {
+			if (File.Exists(newFile) || (File.Exists(InfoFile) && File.Exists(newInfo))) {
+				MessageBox.Show(this, "The name " + newname + " is already taken.", "Rename", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;
 			}
 			lock (fileOperationLock) {
@@ -262,13 +268,16 @@ namespace Picnam {
 				if (sender == EditCut) {
 					tbxNewname.SelectedText = "";
 				}
-				else if (sender == EditPaste) {
+				else if (sender == EditPaste && Clipboard.GetDataObject() != null) {
 					tbxNewname.SelectedText = (string)Clipboard.GetDataObject().GetData(DataFormats.StringFormat);
 				}
 			}
 		}
 
 		private void OnInsertTemplate(object sender, System.EventArgs e) {
+			if (currentdirectory == null) {
+				return;
+			}
 			string template = Path.Combine(currentdirectory.FullName, "template.txt");
 			if (File.Exists(template)) {
 				using (StreamReader reader = new StreamReader(template)) {
@@ -465,6 +474,18 @@ namespace Picnam {
 		}
 
 		#endregion
+
+		/// <summary>
+		/// Mono raises no menu Popup before it looks up a shortcut, so the File and Tag menus'
+		/// items are brought up to date here first.
+		/// </summary>
+		protected override bool ProcessCmdKey(ref Message msg, Keys keyData) {
+			if (Enum.IsDefined(typeof(Shortcut), (Shortcut)keyData)) {
+				OnFileMenuPopup(this, EventArgs.Empty);
+				OnTagMenuPopup(this, EventArgs.Empty);
+			}
+			return base.ProcessCmdKey(ref msg, keyData);
+		}
 
 		#region "Settings"
 

@@ -524,7 +524,7 @@ namespace Picnam{
 				EditCut.Enabled = false;
 				EditCopy.Enabled = false;
 			}
-			if ((tbxNewname.Focused || tbxInfo.Focused) && (Clipboard.GetDataObject().GetDataPresent(DataFormats.StringFormat))) {
+			if ((tbxNewname.Focused || tbxInfo.Focused) && Clipboard.GetDataObject() != null && (Clipboard.GetDataObject().GetDataPresent(DataFormats.StringFormat))) {
 				
 					EditPaste.Enabled = true;
 

@@ -14,6 +14,10 @@ namespace bugtest
 		{
 			BugzScoutReport report = null;
 
+			if (args.Length == 0) {
+				Console.WriteLine("bugtest URL [DESCRIPTION]");
+				return;
+			}
 			if (args.Length > 1) {
 				report = new BugzScoutReport(args[0], "bugtest", args[1], "bugtest", "Misc");
 			}
