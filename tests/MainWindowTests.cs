@@ -164,10 +164,7 @@ namespace Picnam.Tests {
 			Helpers.Picture(folder, "a.png", 30, 20);
 			Form1 form = Helpers.Open(folder);
 			Helpers.Click(form, "mOpenNewWindow");
-			PictureForm window = null;
-			foreach (Form open in Application.OpenForms) {
-				if (open is PictureForm) window = (PictureForm)open;
-			}
+			PictureForm window = PictureWindow();
 			Assert.NotNull(window);
 			Assert.Equal("a.png", window.Text);
 			Assert.Equal(Path.Combine(folder, "a.png"), window.SBar.Text);
@@ -184,13 +181,18 @@ namespace Picnam.Tests {
 			foreach (ListViewItem item in Helpers.List(form).Items) item.Selected = true;
 			ArrayList messages = Helpers.AnswerDialogs(DialogResult.OK, null, delegate { Helpers.Click(form, "mOpenNewWindow"); });
 			Assert.Single(messages);
+			PictureForm window = PictureWindow();
+			Assert.Equal("b.png", window.Text);
+			window.Close();
+			Helpers.Close(form);
+		}
+
+		static PictureForm PictureWindow() {
 			PictureForm window = null;
 			foreach (Form open in Application.OpenForms) {
 				if (open is PictureForm) window = (PictureForm)open;
 			}
-			Assert.Equal("b.png", window.Text);
-			window.Close();
-			Helpers.Close(form);
+			return window;
 		}
 	}
 }
