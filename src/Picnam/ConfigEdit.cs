@@ -27,13 +27,7 @@ namespace Picnam {
 		public static string EditorProgram
 		{
 			get {
-				string result = null;
-				RegistryKey key = Registry.CurrentUser.OpenSubKey(Form1.SettingsKey);
-				if (key != null) {
-					result = (string)key.GetValue("Editor");
-					key.Close();
-				}
-				return result;
+				return Form1.ReadSetting("Editor");
 			}
 			set {
 				RegistryKey key = Registry.CurrentUser.CreateSubKey(Form1.SettingsKey);

@@ -220,7 +220,7 @@ namespace Picnam {
 			if (!CheckAndSave()) {
 				return;
 			}
-			if (File.Exists(newFile) || (File.Exists(InfoFile) && File.Exists(newInfo))) {
+			if (NameTaken(CurrentFile.FullName, newFile)) {
 				MessageBox.Show(this, "The name " + newname + " is already taken.", "Rename", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;
 			}
@@ -268,8 +268,11 @@ namespace Picnam {
 				if (sender == EditCut) {
 					tbxNewname.SelectedText = "";
 				}
-				else if (sender == EditPaste && Clipboard.GetDataObject() != null) {
-					tbxNewname.SelectedText = (string)Clipboard.GetDataObject().GetData(DataFormats.StringFormat);
+				else if (sender == EditPaste) {
+					IDataObject clipboard = Clipboard.GetDataObject();
+					if (clipboard != null) {
+						tbxNewname.SelectedText = (string)clipboard.GetData(DataFormats.StringFormat);
+					}
 				}
 			}
 		}
@@ -382,6 +385,15 @@ namespace Picnam {
 			picture.Complete();
 		}
 
+		/// <summary>
+		/// A name is taken when a file holds it, or when the picture has a comment and one holds the
+		/// comment's name.
+		/// </summary>
+		static bool NameTaken(string fromFilename, string toFilename) {
+			return File.Exists(toFilename) ||
+				(File.Exists(Path.ChangeExtension(fromFilename, ".txt")) && File.Exists(Path.ChangeExtension(toFilename, ".txt")));
+		}
+
 		FileTransaction Transfer(string fromFilename, string toFilename, OperationType operation, bool replace) {
 			FileTransaction transaction = new FileTransaction(fromFilename, toFilename);
 			replace = replace && File.Exists(toFilename);
@@ -441,13 +453,11 @@ namespace Picnam {
 					name.Append(component.NextComponent(file));
 				}
 				string newFile = Path.Combine(Path.GetDirectoryName(file.FullName), name.ToString() + Path.GetExtension(file.Name));
-				string info = Path.ChangeExtension(file.FullName, ".txt");
-				string newInfo = Path.ChangeExtension(newFile, ".txt");
 				lock (fileOperationLock) {
 					if (newFile == file.FullName) {
 						// already has its name
 					}
-					else if (File.Exists(newFile) || (File.Exists(info) && File.Exists(newInfo))) {
+					else if (NameTaken(file.FullName, newFile)) {
 						failedFiles.Add(file.Name + ": " + Path.GetFileName(newFile) + " is taken");
 					}
 					else {
@@ -490,16 +500,24 @@ namespace Picnam {
 		#region "Settings"
 
 		/// <summary>
+		/// The value of the setting name, or null when it is not set.
+		/// </summary>
+		internal static string ReadSetting(string name) {
+			string result = null;
+			RegistryKey key = Registry.CurrentUser.OpenSubKey(SettingsKey);
+			if (key != null) {
+				result = (string)key.GetValue(name);
+				key.Close();
+			}
+			return result;
+		}
+
+		/// <summary>
 		/// Sets the folder the Open Folder dialog starts in: the last one opened.
 		/// </summary>
 		void LoadSettings() {
-			RegistryKey key = Registry.CurrentUser.OpenSubKey(SettingsKey);
-			string folder = null;
+			string folder = ReadSetting("LastFolder");
 
-			if (key != null) {
-				folder = (string)key.GetValue("LastFolder");
-				key.Close();
-			}
 			if (folder == null || !Directory.Exists(folder)) {
 				folder = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
 				if (!Directory.Exists(folder)) {
@@ -513,13 +531,8 @@ namespace Picnam {
 		/// Restores the window's bounds once the form has been scaled to its font.
 		/// </summary>
 		private void OnFormLoad(object sender, System.EventArgs e) {
-			RegistryKey key = Registry.CurrentUser.OpenSubKey(SettingsKey);
-			string bounds = null;
+			string bounds = ReadSetting("WindowBounds");
 
-			if (key != null) {
-				bounds = (string)key.GetValue("WindowBounds");
-				key.Close();
-			}
 			if (bounds != null) {
 				string[] values = bounds.Split(',');
 				DesktopBounds = new Rectangle(int.Parse(values[0]), int.Parse(values[1]), int.Parse(values[2]), int.Parse(values[3]));
