@@ -16,7 +16,7 @@ internal partial class NameComponent {
 	string textcomponent;
 
 	// For parsing of NameComponents
-	static Regex numeric_start_increment = new Regex(@"auto\(startat:(?<digits>\d)(\s*(,|%)\s*)increment:(?<interval>\d+)\)",RegexOptions.IgnoreCase);
+	static Regex numeric_start_increment = new Regex(@"auto\(startat:(?<digits>\d+)(\s*(,|%)\s*)increment:(?<interval>\d+)\)",RegexOptions.IgnoreCase);
 	static Regex numeric_start_noincrement = new Regex(@"auto\(startat:(?<digits>\d)\)",RegexOptions.IgnoreCase);
 	static Regex basic_numeric = new Regex(@"auto~#",RegexOptions.IgnoreCase);
 	static Regex name_start_length = new Regex(@"name\(startat:(?<start>\d+)(?:,|%)length:(?<length>\d+)(?:,|%)basename\)",RegexOptions.IgnoreCase);
@@ -172,7 +172,7 @@ internal partial class NameComponent {
 				result = fname.Substring(Math.Max(0,fname.Length - stringlength),
 							Math.Min(stringlength,fname.Length));
 				}
-			else if (stringstart > fname.Length) {
+			else if (stringstart > fname.Length || stringstart < 1) {
 				// Something's wrong, but throwing and exception is not usefull here
 				result = "";
 				}

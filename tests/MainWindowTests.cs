@@ -159,6 +159,41 @@ namespace Picnam.Tests {
 		}
 
 		[Fact]
+		public void PicturePanelTurnsFitsZoomsAndDragsSideways() {
+			string folder = Helpers.TempFolder();
+			Helpers.Picture(folder, "wide.png", 3000, 100);
+			Form1 form = Helpers.Open(folder);
+			Picnam1.PicturePanel panel = Helpers.Get<Picnam1.PicturePanel>(form, "pnlPic");
+			PicturePanelViewMenu menu = Helpers.Get<PicturePanelViewMenu>(form, "ImageMenu");
+			Panel scroll = Helpers.Get<Panel>(panel, "ScrollPanel");
+			menu.RotateLeft.PerformClick();
+			Assert.Equal(new System.Drawing.Size(100, 3000), panel.ImageSize);
+			menu.RotateRight.PerformClick();
+			Assert.True(panel.PictureScale < 100);
+			Helpers.Call(panel, "OnImagePanelMouseDown", scroll, new MouseEventArgs(MouseButtons.Left, 1, 50, 50, 0));
+			Helpers.Call(panel, "OnImagePanelMouseUp", scroll, new MouseEventArgs(MouseButtons.Left, 1, 50, 50, 0));
+			Assert.True(panel.Zooming);
+			Assert.Equal(100, panel.PictureScale);
+			Assert.Equal("100%", Helpers.Get<StatusBarPanel>(form, "statusBarDisplayPercent").Text);
+			menu.mZoomX2.PerformClick();
+			Assert.Equal(200, panel.PictureScale);
+
+			// a sideways drag scrolls the picture and is no click
+			menu.menuItemHeight.PerformClick();
+			Helpers.Pump();
+			int from = -scroll.AutoScrollPosition.X;
+			Helpers.Call(panel, "OnImagePanelMouseDown", scroll, new MouseEventArgs(MouseButtons.Left, 1, 200, 50, 0));
+			Helpers.Call(panel, "OnImagePanelMouseMove", scroll, new MouseEventArgs(MouseButtons.Left, 0, 100, 50, 0));
+			Helpers.Call(panel, "OnImagePanelMouseUp", scroll, new MouseEventArgs(MouseButtons.Left, 1, 100, 50, 0));
+			Assert.Equal(from + 100, -scroll.AutoScrollPosition.X);
+			Assert.False(panel.Zooming);
+
+			panel.Image = null;
+			Assert.False(panel.HaveImage());
+			Helpers.Close(form);
+		}
+
+		[Fact]
 		public void OpenInNewWindowShowsTheSelectedPictures() {
 			string folder = Helpers.TempFolder();
 			Helpers.Picture(folder, "a.png", 30, 20);

@@ -81,6 +81,9 @@ namespace Picnam.Tests {
 				"{auto}-{auto~#}-{auto(startat:5)}-{auto(startat:1,increment:5)}-{auto(startat:001%digits)}-{auto(startat:12)}");
 			Assert.Equal("1-1-5-1-001-12", Expand(components, dated));
 			Assert.Equal("2-2-6-6-002-13", Expand(components, undated));
+			components = NameComponent.ParseTemplate("{auto(startat:10,increment:5)}{name(startat:0,length:3,basename)}");
+			Assert.Equal("10", Expand(components, dated));
+			Assert.Equal("15", Expand(components, undated));
 
 			components = NameComponent.ParseTemplate("{name~} {name(startat:2,length:3,basename)} {name(3,basename)} {name(end:4%basename)} {x}");
 			Assert.Equal("IMG_1234 MG_ IMG 1234 ", Expand(components, dated));

@@ -73,6 +73,8 @@ public partial class PicturePanel : System.Windows.Forms.UserControl
       {
         components.Dispose();
       }
+      if (CurrentImage != null)
+        CurrentImage.Dispose();
     }
 		base.Dispose( disposing );
   }
@@ -394,7 +396,10 @@ public partial class PicturePanel : System.Windows.Forms.UserControl
       CurrentImage = value;
       bZoom = false;
       
-      SizePictureBox();
+      if (CurrentImage != null)
+        SizePictureBox();
+      else
+        ScrollPanel.Invalidate();
       ScrollPanel.Enabled = true;
     }
     get 
@@ -471,12 +476,12 @@ public partial class PicturePanel : System.Windows.Forms.UserControl
           scale*CurrentImage.Height>ScrollPanel.ClientSize.Height)
       {
         dragsize = SystemInformation.DragSize;
-        // Both the horizontal and the vertical movement must exceed half the system drag size
-        // before a drag starts.
+        // A drag starts when the horizontal or the vertical movement exceeds half the system
+        // drag size.
         if (Math.Abs(e.X+
                      Math.Abs(this.ScrollPanel.AutoScrollPosition.X)-
                      clicklocation.X)>dragsize.Width/2
-            &&
+            ||
             Math.Abs(e.Y+
                      Math.Abs(this.ScrollPanel.AutoScrollPosition.Y)-
                      clicklocation.Y)>dragsize.Height/2)
