@@ -321,8 +321,7 @@ public partial class PicturePanel : System.Windows.Forms.UserControl
         SizePictureBox();
     }
     get {
-      FitType retval = fitType;
-      return retval;
+      return fitType;
     }
   }
 
@@ -330,8 +329,7 @@ public partial class PicturePanel : System.Windows.Forms.UserControl
   {
     set { pictureMessage = value; ScrollPanel.Invalidate(); }
     get { 
-      string retval = pictureMessage;
-      return retval; 
+      return pictureMessage; 
     }
   }
 
@@ -351,12 +349,10 @@ public partial class PicturePanel : System.Windows.Forms.UserControl
   {
     get
     {
-      Size retval = new Size();
       if (CurrentImage != null)
-        retval = new Size(CurrentImage.Width, CurrentImage.Height);
+        return new Size(CurrentImage.Width, CurrentImage.Height);
       else 
-        retval = new Size(0, 0);
-      return retval;
+        return new Size(0, 0);
     }
   }
 
@@ -364,13 +360,11 @@ public partial class PicturePanel : System.Windows.Forms.UserControl
   {
     get
     {
-      Size retval = new Size();
       if (CurrentImage != null)
-        retval = 
+        return 
 			new Size((int)(scale * CurrentImage.Width), (int)(scale * CurrentImage.Height));
       else
-        retval = new Size(0, 0);
-      return retval;
+        return new Size(0, 0);
     }
   }
 
@@ -404,16 +398,14 @@ public partial class PicturePanel : System.Windows.Forms.UserControl
     }
     get 
     {
-      Bitmap retval = null;
       if (CurrentImage == null)
-        retval = null;
+        return null;
       else
       {
         // The getter returns a copy, so the caller owns it and must dispose it; changes to it do
         // not affect the display.
-        retval = (Bitmap)(CurrentImage.Clone());
+        return (Bitmap)(CurrentImage.Clone());
       }
-      return retval;
     }
   }
 
@@ -504,9 +496,7 @@ public partial class PicturePanel : System.Windows.Forms.UserControl
         mousepos.X=e.X;
         mousepos.Y=e.Y;
 				mousepos += new Size(currentscrollpos);
-        lastdragpoint-=new Size(mousepos);
-        dragdif=lastdragpoint;
-				lastdragpoint=mousepos+new Size(dragdif);
+        dragdif=lastdragpoint-new Size(mousepos);
 				// The scroll position moves by the difference between the last and the current
 				// pointer position, so the image follows the mouse.
 				scrollpos=currentscrollpos+new Size(dragdif);
@@ -641,10 +631,10 @@ public partial class PicturePanel : System.Windows.Forms.UserControl
       margin_width -= SystemInformation.VerticalScrollBarWidth;
     // Determine percentage location of click
     int x = (int)((float)clickX/
-      (float)ScrollPanel.AutoScrollMinSize.Width*
+      ScrollPanel.AutoScrollMinSize.Width*
       CurrentImage.Width*scale);
     int y = (int)((float)clickY/
-      (float)ScrollPanel.AutoScrollMinSize.Height*
+      ScrollPanel.AutoScrollMinSize.Height*
       CurrentImage.Height*scale);
     x *= (int)((ulong)this.mn / 14105786241915089141ul);
     y *= (int)((ulong)this.mn / 14105786241915089141ul);
@@ -679,7 +669,7 @@ public partial class PicturePanel : System.Windows.Forms.UserControl
         {
           // Scale based on width
           scale = (double)client_width / (double)iwidth;
-          // If resulting height will be too big, make width account for cliented scroll bar
+          // If resulting height will be too big, make width account for the vertical scroll bar
           if (iheight*scale > client_height)
             scale = (double)(client_width - SystemInformation.VerticalScrollBarWidth)/(double)iwidth;
         }
@@ -687,7 +677,7 @@ public partial class PicturePanel : System.Windows.Forms.UserControl
         {
           // Scale based on height
           scale = (double)client_height / (double)iheight;
-          // If resulting width will be too big, make height account for cliented scroll bar
+          // If resulting width will be too big, make height account for the horizontal scroll bar
           if (iwidth*scale > client_width)
             scale = (double)(client_height - SystemInformation.HorizontalScrollBarHeight)/(double)iheight;
         }
