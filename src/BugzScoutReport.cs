@@ -104,20 +104,16 @@ public string Report {
 
 		get {
 
-			System.Text.StringBuilder sb = null;
-
 			// A null Description gives an empty builder, and appending a null ExtraInformation
 			// adds nothing. With both null, the report is just a line break.
-			sb = new System.Text.StringBuilder(Description);
+			System.Text.StringBuilder sb = new System.Text.StringBuilder(Description);
 			// The separator is always written, even when one of the two parts is empty.
 			sb.Append(System.Environment.NewLine);
 
 			// Add the Extra Information section 
 			sb.Append(ExtraInformation);
 
-			string result = sb.ToString();
-
-			return result;
+			return sb.ToString();
 		}
 	}
 
@@ -171,8 +167,7 @@ public string Submit() {
 		if (start == -1 || end < start) {
 			throw new ApplicationException("The server did not accept the report: " + answer);
 		}
-		string result = HttpUtility.HtmlDecode(answer.Substring(start + 9, end - start - 9));
-		return result;
+		return HttpUtility.HtmlDecode(answer.Substring(start + 9, end - start - 9));
 	}
 
 public string Description {

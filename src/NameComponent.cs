@@ -150,9 +150,8 @@ internal partial class NameComponent {
 			deftime = new DateTime(0L);
 			value = file.EXIFDateTime;
 			if (value != deftime) {
-				DateTime time = (DateTime)file.EXIFDateTime;
 				// For date components, textcomponent holds the DateTime format string.
-				result = time.ToString(textcomponent);
+				result = value.ToString(textcomponent);
 				}
 			else
 				result = string.Empty;
@@ -164,11 +163,11 @@ internal partial class NameComponent {
 			if (stringstart == -1 && stringlength == -1)
 				result = fname;
 			else if (stringlength == -1) {
-				// From startIndex to the start of the string
+				// The first stringstart characters
 				result = fname.Substring(0,Math.Min(stringstart,fname.Length));
 				}
 			else if (stringstart == -1) {
-				// From the strinlength from the -startIndex
+				// The last stringlength characters
 				result = fname.Substring(Math.Max(0,fname.Length - stringlength),
 							Math.Min(stringlength,fname.Length));
 				}
@@ -187,12 +186,10 @@ internal partial class NameComponent {
 		}
 
 	public NameComponentType Type() {
-		NameComponentType result = type;
-		return result;
+		return type;
 		}
 
 	public bool IsAutoNumber() {
-		bool result = (type == NameComponentType.counter);
-		return result;
+		return (type == NameComponentType.counter);
 		}
 	}

@@ -19,15 +19,13 @@ public partial class PicnamDirectory {
 
 	public string Name {
 		get {
-			string result = directory.Name;
-			return result;
+			return directory.Name;
 			}
 		}
 
 	public string FullName {
 		get {
-			string result = directory.FullName;
-			return result;
+			return directory.FullName;
 			}
 		}
 

@@ -78,9 +78,7 @@ class PicnamFileset
 	{
 		get
 		{
-			DateTime rt;
-			rt = fileInfo.LastWriteTime;
-			return rt;
+			return fileInfo.LastWriteTime;
 		}
 		
 	}
@@ -107,9 +105,7 @@ class PicnamFileset
 		{
 			if (propertiesLoaded == false)
 			{
-				DateTime dt = new DateTime();
-				dt = new DateTime(0);
-				return dt;
+				return new DateTime(0);
 			}
 			else
 			{
@@ -127,8 +123,7 @@ class PicnamFileset
 	{
 		get
 		{
-			Image tempimage = null;
-			tempimage = Image.FromFile(this.FullName);
+			Image tempimage = Image.FromFile(this.FullName);
 			this.LoadPropertyItems(tempimage);
 			image = new Bitmap(tempimage);
 			tempimage.Dispose();
@@ -179,7 +174,7 @@ class PicnamFileset
 		// Inputs:
 		// Image
 		//
-		// Outpus:
+		// Outputs:
 		// Datetime DTOrig
 		//
 
@@ -204,21 +199,15 @@ class PicnamFileset
 					DT = System.Text.Encoding.ASCII.GetString
 						(propertyItems[i].Value);
 
-					DateTime dt;
-
 					// Only the first 19 characters are parsed, which drops the trailing
 					// terminator; for example "2004:07:15 13:45:02" gives 15 July 2004 13:45:02.
-					dt = DateTime.ParseExact(DT.Substring(0, 19), "yyyy\\:MM\\:dd\\ HH\\:mm\\:ss", (System.IFormatProvider)System.Globalization.CultureInfo.InvariantCulture);
-
-					DTOrig = dt;
+					DTOrig = DateTime.ParseExact(DT.Substring(0, 19), "yyyy\\:MM\\:dd\\ HH\\:mm\\:ss", System.Globalization.CultureInfo.InvariantCulture);
 
 				}
 				// Tag 274 is the orientation; only the first 16-bit value is read.
 				if (propertyItems[i].Id == 274)
 				{
-					ushort sVal; 
-					sVal = System.BitConverter.ToUInt16(propertyItems[i].Value,0);
-					retval = (int) sVal;
+					retval = System.BitConverter.ToUInt16(propertyItems[i].Value,0);
 					switch (retval)
 					{
 						// Values outside the four listed cases, such as the mirrored ones, leave

@@ -46,8 +46,7 @@ namespace Picnam {
 		/// </summary>
 		public bool Cancelled {
 			get {
-				bool result = cancelling;
-				return result;
+				return cancelling;
 				}
 			}
 
