@@ -31,8 +31,8 @@ namespace Picnam
 		
 		public PicturePanelViewMenu(Picnam1.PicturePanel pnlPic)
 		{
-			// constructor that takes a panel ib which
-			// control is present
+			// constructor that takes the panel
+			// the menu controls
 			//
 			this.pnlPic = pnlPic;
 
@@ -76,7 +76,7 @@ namespace Picnam
 			// 
 			this.RotateLeft.Index = 0;
 			// Ctrl+L and Ctrl+R share one handler, which tells the two commands apart by sender.
-			this.RotateLeft.Shortcut = ((System.Windows.Forms.Shortcut)(Shortcut.CtrlL));
+			this.RotateLeft.Shortcut = Shortcut.CtrlL;
 			this.RotateLeft.Text = "Rotate &Left";
 			this.RotateLeft.Click += new EventHandler(Rotate);
 			
@@ -84,7 +84,7 @@ namespace Picnam
 			// RotateRight
 			// 
 			this.RotateRight.Index = 1;
-			this.RotateRight.Shortcut = ((System.Windows.Forms.Shortcut)(Shortcut.CtrlR));
+			this.RotateRight.Shortcut = Shortcut.CtrlR;
 			this.RotateRight.Text = "Rotate &Right";
 			this.RotateRight.Click += new EventHandler(Rotate);
 			
@@ -253,16 +253,16 @@ namespace Picnam
 		private void OnViewMenuPopup
 			(object sender, System.EventArgs e)
 		{
-			// this is called when the mnuView menu item is selected
+			// this is called when the Image menu is opened
 			//
-			bool okToRotate = pnlPic.HaveImage();
-			this.RotateLeft.Enabled = okToRotate;
-			this.RotateRight.Enabled = okToRotate;
-			this.menuItemFull.Enabled = okToRotate;
-			this.menuItemFit.Enabled = okToRotate;
-			this.menuItemWidth.Enabled = okToRotate;
-			this.menuItemHeight.Enabled = okToRotate;
-			this.mZoom.Enabled = okToRotate;
+			bool haveImage = pnlPic.HaveImage();
+			this.RotateLeft.Enabled = haveImage;
+			this.RotateRight.Enabled = haveImage;
+			this.menuItemFull.Enabled = haveImage;
+			this.menuItemFit.Enabled = haveImage;
+			this.menuItemWidth.Enabled = haveImage;
+			this.menuItemHeight.Enabled = haveImage;
+			this.mZoom.Enabled = haveImage;
 
 			// All four items are cleared first so that a Fit value matching no case leaves none
 			// checked.

@@ -252,7 +252,7 @@ namespace Picnam{
 				// This loads the first item's thumbnail on a thread-pool thread. LoadThumbCallback
 				// then picks each following item, so one call here fills the whole list. With an
 				// empty list nothing starts.
-				IAsyncResult asyncResult =  d.BeginInvoke(currentdirectory, fileOperationLock, lbxPictures, lbxPictures.Items[0], lbxPictures.LargeImageList.Images, new AsyncCallback(LoadThumbCallback), d);
+				d.BeginInvoke(currentdirectory, fileOperationLock, lbxPictures, lbxPictures.Items[0], lbxPictures.LargeImageList.Images, new AsyncCallback(LoadThumbCallback), d);
 
 			}
 
@@ -665,9 +665,7 @@ namespace Picnam{
 
 		private void FontSelect(object sender, System.EventArgs e)
 		{	
-			FontDialog dlgFont = null;
-
-			dlgFont = new FontDialog();
+			FontDialog dlgFont = new FontDialog();
 			dlgFont.Font =tbxInfo.Font;
 
 			if (dlgFont.ShowDialog() == DialogResult.OK) { 
@@ -713,7 +711,7 @@ namespace Picnam{
 
 		bool HaveCommentText() {
 			// Whitespace-only text counts as no comment.
-			return (tbxInfo.Text.Trim().Length == 0 ? false : true);
+			return (tbxInfo.Text.Trim().Length != 0);
 		}
 
 		int CurrentIndex()  {
@@ -755,7 +753,7 @@ namespace Picnam{
 
 			// A fresh comparer is assigned on each click because column and order are fixed when
 			// it is built.
-			lbxPictures.ListViewItemSorter = (IComparer)(new ListViewItemComparer(e.Column, Module.Sorting));
+			lbxPictures.ListViewItemSorter = new ListViewItemComparer(e.Column, Module.Sorting);
 
 			lbxPictures.Sort(); 
 
@@ -772,8 +770,7 @@ namespace Picnam{
 
 		// This method assumes the file is already loaded in the picture box and the information is current
 		private void OpenNewWindow(Bitmap windowImage, PicnamFileset file) {
-			PictureForm pictureForm = null;  
-			pictureForm = new PictureForm(); 
+			PictureForm pictureForm = new PictureForm(); 
 
 			// load current image into form
 			pictureForm.PPanel.Image=windowImage;          
@@ -852,9 +849,7 @@ namespace Picnam{
 		
 		private void OnConfigureEditorClick(object sender, System.EventArgs e)
 		{
-			Form form = null; 
-
-			form = new ConfigEdit(); 
+			Form form = new ConfigEdit(); 
 
 			form.ShowDialog(this);  
 
