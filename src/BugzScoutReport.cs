@@ -6,7 +6,7 @@ using System.Text;
 using System.Security.Cryptography.X509Certificates;
 
 /// <summary>
-/// The BugScoutReport object is used to report any type of bugs, or
+/// The BugzScoutReport object is used to report any type of bugs, or
 /// exception message to FogBugz and create a new tracking incident in
 /// a corporations BugTracking database.
 /// </summary>
@@ -40,14 +40,14 @@ public partial class BugzScoutReport {
 		/// <summary>
 		/// This constructor is used when you want to report an exception that happend
 		/// during execution.  The extra information section will be populated with
-		/// the message contained in the error and a stack track
+		/// the message contained in the error and a stack trace
 		/// </summary>
 		/// <param name="Url">The Url of your Fog Bugz server</param>
 		/// <param name="FogBugzID">The Id of this specific failure (have one for each
 		/// bug you report, so we can associate multiple errors with a bug.)
 		/// </param>
 		/// <param name="ex">The exception object you want to report on (so the
-		/// message and stack track are copied into the Extra Information
+		/// message and stack trace are copied into the Extra Information
 		///  and are logged as well.</param>
 		/// <param name="Project">The Fog Bugz project this bug or exception belongs to</param>
 		/// <param name="Area">The project area that this error occurred in</param>

@@ -12,8 +12,8 @@ public partial class PicnamDirectory {
 
 	public PicnamDirectory(string DirectoryName) {
 		// Given the directory name as a string, create a new DirectoryInfo
-		// instance.  This constructor is also ecessary for getting around some
-		// coms limitations.
+		// instance.  This constructor is also necessary for getting around some
+		// COM limitations.
 		directory = new DirectoryInfo(DirectoryName);
 		}
 

@@ -112,7 +112,7 @@ namespace Picnam {
 
 		private void OnCancelClick(object sender, System.EventArgs e)
 		{
-			// root level method for ckecking state of cancel process
+			// root level method for checking state of cancel process
 			cancelling = true;
 		}
 
